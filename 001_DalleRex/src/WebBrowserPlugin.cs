@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace DalleRex
@@ -47,13 +48,34 @@ namespace DalleRex
         private delegate void Callback(int hasReturn, string msg);
 
         /// <summary>
-        /// Initialize the native plugin.
+        /// Entry points of the native plugin; each but Navigate reports whether it succeeded.
+        /// </summary>
+        private static class Native
+        {
+            [DllImport("WebBrowserPlugin")]
+            public static extern bool Init(ErrorCallback errorCallback);
+            [DllImport("WebBrowserPlugin")]
+            public static extern bool NavigateModal(string title, string url, int width, int height, bool autoResize, bool clientArea, Callback callback);
+            /// <returns>index of the new window, 1 and up, or 0 when it failed</returns>
+            [DllImport("WebBrowserPlugin")]
+            public static extern int Navigate(string title, string url, int width, int height, bool resizable, bool showScrollbar, bool clientArea);
+            [DllImport("WebBrowserPlugin")]
+            public static extern bool CloseWebBrowserModeless(uint index);
+            [DllImport("WebBrowserPlugin")]
+            public static extern bool BringWebBrowserModelessToTop(uint index);
+            [DllImport("WebBrowserPlugin")]
+            public static extern bool MessageBox(string message, string title);
+        }
+
+        /// <summary>
+        /// Initialize the native plugin, handing it errorCallback.
         /// </summary>
         public static bool Init()
         {
             // Reading SharedInstance is what creates the persistent scene object; the result
             // itself is not used, and Init always reports true.
             var context = Context.SharedInstance;
+            Native.Init(errorCallback);
             return true;
         }
 
@@ -71,7 +93,16 @@ namespace DalleRex
         public static string NavigateModal(string title, string url, int width, int height, bool autoResize = false, bool clientArea = false)
         {
             string ret=null;
-            
+            if (!Native.NavigateModal(title, url, width, height, autoResize, clientArea, (hasReturn, msg) =>
+            {
+                if (hasReturn != 0)
+                {
+                    ret = msg;
+                }
+            }))
+            {
+                throw GetLastError();
+            }
             return ret;
         }
 
@@ -101,8 +132,11 @@ namespace DalleRex
         /// <param name="clientArea">webpage size is client area or not</param>
         public static int Navigate(String title, String url, int width, int height, bool resizable = false, bool showScrollbar = true, bool clientArea = false)
         {
-            int ret=0;
-            
+            int ret=Native.Navigate(title, url, width, height, resizable, showScrollbar, clientArea);
+            if (ret == 0)
+            {
+                throw GetLastError();
+            }
             return ret;
         }
 
@@ -125,7 +159,10 @@ namespace DalleRex
         /// <param name="index">index is returned by Navigate</param>
         public static void CloseWebBrowserModeless(uint index)
         {
-            
+            if (!Native.CloseWebBrowserModeless(index))
+            {
+                throw GetLastError();
+            }
         }
 
         /// <summary>
@@ -134,7 +171,10 @@ namespace DalleRex
         /// <param name="index">index is returned by Navigate</param>
         public static void BringWebBrowserModelessToTop(uint index)
         {
-            
+            if (!Native.BringWebBrowserModelessToTop(index))
+            {
+                throw GetLastError();
+            }
         }
 
         /// <summary>
@@ -144,16 +184,16 @@ namespace DalleRex
         /// <param name="title">title is parameter of script</param>
         public static void MessageBox(string message, string title)
         {
-            
+            if (!Native.MessageBox(message, title))
+            {
+                throw GetLastError();
+            }
         }
 
         private static WebBrowserPlugin.Exception GetLastError()
         {
-                
-            // The code comes from the last stored error, but the message is always the fixed text,
-            // never errorMessage.
             return new WebBrowserPlugin.Exception(
-                "Unimplemented",
+                errorMessage,
                 errorCode);
         }
 
