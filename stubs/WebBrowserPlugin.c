@@ -60,15 +60,18 @@ int Navigate(const char *title, const char *url, int width, int height, int resi
     return count;
 }
 
+/* Reports error 1400 (Windows' ERROR_INVALID_WINDOW_HANDLE) when window index isn't open. */
 static int isOpen(unsigned index)
 {
-    return index >= 1 && index <= count && opened[index - 1];
+    if (index >= 1 && index <= count && opened[index - 1])
+        return 1;
+    return fail(1400, "no modeless window has index", index);
 }
 
 int CloseWebBrowserModeless(unsigned index)
 {
     if (!isOpen(index))
-        return fail(1400, "no modeless window has index", index);
+        return 0;
     opened[index - 1] = 0;
     printf("[WebBrowserPlugin] closed window %u\n", index);
     fflush(stdout);
@@ -78,7 +81,7 @@ int CloseWebBrowserModeless(unsigned index)
 int BringWebBrowserModelessToTop(unsigned index)
 {
     if (!isOpen(index))
-        return fail(1400, "no modeless window has index", index);
+        return 0;
     printf("[WebBrowserPlugin] window %u on top\n", index);
     fflush(stdout);
     return 1;
