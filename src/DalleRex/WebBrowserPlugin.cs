@@ -74,7 +74,7 @@ namespace DalleRex
         {
             // Reading SharedInstance is what creates the persistent scene object; the result
             // itself is not used, and Init always reports true.
-            var context = Context.SharedInstance;
+            _ = Context.SharedInstance;
             Native.Init(errorCallback);
             return true;
         }
@@ -208,8 +208,7 @@ namespace DalleRex
                     // getter must run on the main thread.
                     if (mInstance == null)
                     {
-                        string name = "DalleRex.WebBrowserPlugin.Context";
-                        GameObject gObject = new GameObject(name);
+                        GameObject gObject = new GameObject("DalleRex.WebBrowserPlugin.Context");
                         // Keeps the object alive across scene loads so there is only one Context
                         // per run. Without it, each scene change would destroy it and the next
                         // access would build another.
